@@ -1,0 +1,58 @@
+using UnityEngine;
+using System.Collections;
+
+public class MaterialFlash : MonoBehaviour {
+	public MeshRenderer[] myRender;
+	public SkinnedMeshRenderer[] skinRender ;
+	private bool _isFlash;
+	Color [] color = {Color.white, Color.red, Color.blue, Color.green, Color.magenta};
+	void OnEnable () {
+		_isFlash = false;
+
+		for (int i = 0; i < skinRender.Length; i++) {
+			skinRender[i].material.SetColor("_Color1", new Color(0.6f,0.6f,0.6f,1));
+		}
+		for (int i = 0; i < myRender.Length; i++) {
+			myRender[i].material.SetColor("_Color1", new Color(0.6f,0.6f,0.6f,1));
+		}
+	}
+
+	public void ChangeColor(int colorIndex)
+	{
+		for (int i = 0; i < skinRender.Length; i++) {
+			skinRender[i].material.SetColor("_Color", color[colorIndex]);
+		}
+		for (int i = 0; i < myRender.Length; i++) {
+			myRender[i].material.SetColor("_Color", color[colorIndex]);
+		}
+	}
+
+	public void Flash()
+	{
+		if (!_isFlash)
+		{
+			_isFlash = true;
+			StartCoroutine("FlashChange");
+		}
+	}
+	
+	IEnumerator FlashChange()
+	{
+		for (int i = 0; i < skinRender.Length; i++) {
+			skinRender[i].material.SetColor("_Color1", new Color(1,1,1,1));
+		}
+		for (int i = 0; i < myRender.Length; i++) {
+			myRender[i].material.SetColor("_Color1", new Color(1,1,1,1));
+		}
+
+		yield return new WaitForSeconds(0.1f);
+
+		for (int i = 0; i < skinRender.Length; i++) {
+			skinRender[i].material.SetColor("_Color1", new Color(0.6f,0.6f,0.6f,1));
+		}
+		for (int i = 0; i < myRender.Length; i++) {
+			myRender[i].material.SetColor("_Color1", new Color(0.6f,0.6f,0.6f,1));
+		}
+		_isFlash = false;
+	}
+}
