@@ -1,0 +1,4 @@
+public class PlayerManager {
+	public enum PlayerState { Normal, Resurrection }
+	public static PlayerState playerState;
+}
