@@ -146,6 +146,7 @@ public class GameTests
 		UIManager.useSkill = false;
 		PlayerManager.playerState = PlayerManager.PlayerState.Normal;
 		Time.timeScale = 0;
+		File.Delete(GameData.Instance.userDataPath);
 		StoreInventory.marketPays = true;
 		string output;
 		try
