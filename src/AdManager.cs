@@ -112,8 +112,7 @@ public class AdManager
     {
         // With position 3 and subTag 2 the tag is 32; a subTag from 0 to 9 keeps tags of different
         // positions apart.
-        int tag = ((int)adPosition);
-        return tag * 10 + subTag;
+        return adPosition * 10 + subTag;
     }
     //admob broadcast general
     private void OnEnable()
